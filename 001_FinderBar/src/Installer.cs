@@ -35,7 +35,7 @@ namespace FinderBar
 				// The load fails unless this exact version and public key token are present.
 				return System.AppDomain.CurrentDomain.Load(
                     "FinderBar, Version=0.1.3.0, " +
-				    "Culture=neutral, PublicKeyToken=4b827ebe229d539f, Custom=null");
+				    "Culture=neutral, PublicKeyToken=9f2a3151ca5faa90, Custom=null");
 			}
 		}
 		

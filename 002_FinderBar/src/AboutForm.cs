@@ -83,7 +83,7 @@ namespace FinderBar
 			this.labelVersion.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
 			this.labelVersion.Location = new System.Drawing.Point(160, 96);
 			this.labelVersion.Name = "labelVersion";
-			this.labelVersion.Size = new System.Drawing.Size(128, 16);
+			this.labelVersion.Size = new System.Drawing.Size(128, 18);
 			this.labelVersion.TabIndex = 1;
 			this.labelVersion.Text = "FinderBar v0.0";
 			this.labelVersion.TextAlign = System.Drawing.ContentAlignment.TopCenter;

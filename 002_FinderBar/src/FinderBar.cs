@@ -190,6 +190,15 @@ namespace FinderBar
             listBox1.SelectedIndex = -1;
 		}
 
+		/// <summary>
+		/// Hands the browser on once Explorer is known: its DocumentComplete reaches
+		/// Explorer_DocumentComplete.
+		/// </summary>
+		private void ExplorerAttachedHandler(object sender, EventArgs e)
+		{
+			Explorer.DocumentComplete += new DWebBrowserEvents2_DocumentCompleteEventHandler(this.Explorer_DocumentComplete);
+		}
+
         #region Component Designer generated code
         /// <summary> 
         /// Required method for Designer support - do not modify 
@@ -453,6 +462,7 @@ namespace FinderBar
                 listBox1.Items.Add(sc);
                 sc = new Shortcut(_prefs, SystemFolders.RecycleBin, "Recycle Bin", "shell32.dll", 32);
                 listBox1.Items.Add(sc);
+                listBox1.ItemHeight = _prefs.IconSize + 4;
 
                 this.SaveConfig();
             }
