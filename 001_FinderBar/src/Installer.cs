@@ -65,14 +65,24 @@ namespace FinderBar
 
 				RegistryKey rkSub = null;
 				
-				// Explorer rebuilds its cached toolbar lists when this Enum key is gone. Any
-				// failure here, such as a missing key, is swallowed by the empty catch, so install
-				// and uninstall still complete.
+				// Explorer rebuilds its cached toolbar lists when this Enum key is gone. A missing
+				// category key is skipped; any other failure is swallowed by the empty catch, so
+				// install and uninstall still complete.
 				rkSub = rk.OpenSubKey("{00021493-0000-0000-C000-000000000046}", true);
-				rkSub.DeleteSubKey("Enum", false /*don't error if it doesn't exist*/);
+				if (rkSub != null)
+				{
+					rkSub.DeleteSubKey("Enum", false /*don't error if it doesn't exist*/);
+					rkSub.Close();
+				}
 
 				rkSub = rk.OpenSubKey("{00021494-0000-0000-C000-000000000046}", true);
-				rkSub.DeleteSubKey("Enum", false /*don't error if it doesn't exist*/);
+				if (rkSub != null)
+				{
+					rkSub.DeleteSubKey("Enum", false /*don't error if it doesn't exist*/);
+					rkSub.Close();
+				}
+
+				rk.Close();
 			}
 			catch (Exception)
 			{
