@@ -527,15 +527,13 @@ namespace FinderBar
 				{
 					Console.WriteLine("Doing File Drop");
 
-					string s = null;
-					object o = e.Data.GetData(DataFormats.FileDrop);
-					Array a = (Array)o;
+					Array files = (Array)e.Data.GetData(DataFormats.FileDrop);
 
-						// Only the first dropped path is used, and it serves as both the target
-						// and the display name.
-						s = (string)(a.GetValue(0));
+					// Only the first dropped path is used, and it serves as both the target
+					// and the display name.
+					string path = (string)files.GetValue(0);
 
-					Shortcut sc = new Shortcut(_prefs, s, s, "default", 1);
+					Shortcut sc = new Shortcut(_prefs, path, path, "default", 1);
                     // Drop coordinates are in screen space. IndexFromPoint returns -1 below the
                     // last row, so the item is appended; otherwise it goes before the row under
                     // the cursor.
@@ -551,7 +549,7 @@ namespace FinderBar
 			}
 			catch (Exception ex)
 			{
-				MessageBox.Show(ex.Message.ToString());
+				MessageBox.Show(ex.Message);
 			}
 		}	
 
