@@ -96,8 +96,8 @@ namespace FinderBar
         private System.Windows.Forms.MenuItem menuIconSize;
 
 		/// <summary> If true, the last selection changed event was due to
-		/// a user click on the quick launch bar </summary>
-		private bool _currentLocation = false;
+		/// a user click on the bar </summary>
+		private bool _navigatedFromList = false;
 
         /// <summary> Object that stores the application preferences </summary>
         private Preferences _prefs = new Preferences();
@@ -176,15 +176,15 @@ namespace FinderBar
 		}
 
 		/// <summary>
-		/// A navigation started from the list sets _currentLocation, so its DocumentComplete keeps
+		/// A navigation started from the list sets _navigatedFromList, so its DocumentComplete keeps
 		/// the highlight. Any other navigation clears the selection, so no row stays highlighted
 		/// after the window moves elsewhere.
 		/// </summary>
 		private void Explorer_DocumentComplete(object frame, ref object urlObj)
 		{
-			if ( _currentLocation )
+			if ( _navigatedFromList )
 			{
-				_currentLocation = false;
+				_navigatedFromList = false;
 				return;
 			}
             listBox1.SelectedIndex = -1;
@@ -581,7 +581,7 @@ namespace FinderBar
 
 		/// <summary>
 		/// Navigates the explorer window to the shortcut path, which is a file system path or a
-		/// shell "::{...}" name. _currentLocation is set only after Navigate returns.
+		/// shell "::{...}" name. _navigatedFromList is set only after Navigate returns.
 		/// </summary>
 		private void listBox1_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
@@ -592,7 +592,7 @@ namespace FinderBar
 			try
 			{
 				Explorer.Navigate(sc.Path, ref o, ref o, ref o, ref o );
-				_currentLocation = true;
+				_navigatedFromList = true;
 			}
 			catch
 			{
