@@ -170,7 +170,6 @@ namespace FinderBar
 
 		private void linkEmail_LinkClicked(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e)
 		{
-			string name = linkEmail.Text;
 			string subject = "CandyXP";
 			// The link text becomes the mailto address with a fixed subject; Process.Start hands
 			// the URL to whatever handler the shell has registered.
@@ -180,7 +179,7 @@ namespace FinderBar
 			// click never throws out of the dialog.
 			try
 			{
-				// Launch the browser.
+				// Launch the mail client.
 				System.Diagnostics.Process.Start(url);
 			}
 			catch

@@ -63,12 +63,10 @@ namespace FinderBar
 				    "Explorer\\Discardable\\PostSetup\\" +
 				    "Component Categories", true);
 
-				RegistryKey rkSub = null;
-				
 				// Explorer rebuilds its cached toolbar lists when this Enum key is gone. A missing
 				// category key is skipped; any other failure is swallowed by the empty catch, so
 				// install and uninstall still complete.
-				rkSub = rk.OpenSubKey("{00021493-0000-0000-C000-000000000046}", true);
+				RegistryKey rkSub = rk.OpenSubKey("{00021493-0000-0000-C000-000000000046}", true);
 				if (rkSub != null)
 				{
 					rkSub.DeleteSubKey("Enum", false /*don't error if it doesn't exist*/);
@@ -88,5 +86,5 @@ namespace FinderBar
 			{
 			}
 		}
-}
+	}
 }
